@@ -1,7 +1,5 @@
 namespace Velrarix.CDS.Monitor
 {
-    delegate void Execute();
-
     /// <summary>
     /// Runs a delegate only when the protocol is supported; otherwise the call does nothing.
     /// </summary>

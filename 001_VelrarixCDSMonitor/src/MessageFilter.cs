@@ -1,0 +1,6 @@
+namespace Velrarix.CDS.Monitor
+{
+    public class MessageFilter
+    {
+    }
+}
