@@ -63,6 +63,15 @@ namespace Velrarix.CDS.Monitor
         /// </summary>
         private void ViewModelPropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            // Socket threads raise these too, and Mono's binding does not follow PropertyChanged, so
+            // the handler runs on the form's thread and reads the title again.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new System.ComponentModel.PropertyChangedEventHandler(ViewModelPropertyChanged), sender, e);
+                return;
+            }
+            DataBindings["Text"].ReadValue();
+
             if (formMainViewModel.ConnectionState == ConnectionState.Connected)
             {
                 connectToolStripMenuItem.Enabled = false;

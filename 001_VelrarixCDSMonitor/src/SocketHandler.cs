@@ -24,7 +24,7 @@ namespace Velrarix.CDS.Monitor
         {
             if (this.socketManager != null)
             {
-                this.supportsProtocol(this.socketManager.CheckForDisconnect);
+                this.supportsProtocol(this.socketManager.CancelConnecting);
             }
         }
 

@@ -224,6 +224,12 @@ namespace Velrarix.CDS.Monitor
                 // processed in arrival order.
                 this.BeginReceive();
             }
+            else
+            {
+                // Connected stays true after the peer's close, so the socket is closed here for
+                // the poller's CheckForDisconnect to see it.
+                this.socket.Close();
+            }
         }
 
         private static void HandleSocketException(SocketException ex)
