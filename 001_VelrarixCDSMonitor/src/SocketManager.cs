@@ -32,9 +32,10 @@ namespace Velrarix.CDS.Monitor
         {
             this.Initialise();
 
-            this.socket!.BeginConnect(this.ipEndPoint, new AsyncCallback(this.OnConnectCallback), null);
-
+            // Set before the connect starts, so a fast connect's Connected is not overwritten.
             this.formMainViewModel.Connecting();
+
+            this.socket!.BeginConnect(this.ipEndPoint, new AsyncCallback(this.OnConnectCallback), null);
         }
 
         private void Initialise()
