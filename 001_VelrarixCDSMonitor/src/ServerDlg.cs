@@ -221,6 +221,19 @@ namespace Velrarix.CDS.Monitor
         }
 
         /// <summary>
+        /// Mono closes a modal dialog as soon as btn_OK sets DialogResult, before btn_OK_Click can
+        /// reset it, so the close is refused here under the same rule.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (DialogResult == DialogResult.OK && tb_IPAddress.Text == string.Empty && tb_Ipv6.Text == string.Empty)
+            {
+                e.Cancel = true;
+            }
+            base.OnFormClosing(e);
+        }
+
+        /// <summary>
         /// Clean up any resources being used.
         /// </summary>
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>

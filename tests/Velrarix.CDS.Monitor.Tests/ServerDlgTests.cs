@@ -38,19 +38,32 @@ namespace Velrarix.CDS.Monitor.Tests
         }
 
         [Fact]
-        public void OkWithBothAddressesEmptyKeepsTheDialogOpen()
+        public void OkWithBothAddressesEmptyKeepsTheModalDialogOpen()
         {
-            using ServerDlg dlg = OpenDialog("", "");
+            using var dlg = new ServerDlg();
+            dlg.Data = new MonitorPrefs { iCDS_Server_IP = "", iCDS_Server_Ipv6 = "", iCDS_Server_Port = 5150 };
             var ok = (Button)dlg.Controls["btn_OK"];
+            bool keptOpenAndRed = false;
+            int tick = 0;
+            using var timer = new Timer { Interval = 100 };
+            // The clicks come from the dialog's own message loop, a tick apart, as a user's would.
+            timer.Tick += (sender, e) =>
+            {
+                if (tick++ == 0)
+                {
+                    ok.PerformClick();
+                    return;
+                }
+                timer.Stop();
+                keptOpenAndRed = dlg.Visible && dlg.DialogResult == DialogResult.None
+                    && dlg.Controls["tb_IPAddress"].BackColor == Color.Red && dlg.Controls["tb_Ipv6"].BackColor == Color.Red;
+                dlg.Controls["tb_Ipv6"].Text = "::1";
+                ok.PerformClick();
+            };
+            dlg.Shown += (sender, e) => timer.Start();
 
-            ok.PerformClick();
-            Assert.Equal(DialogResult.None, dlg.DialogResult);
-            Assert.Equal(Color.Red, dlg.Controls["tb_IPAddress"].BackColor);
-            Assert.Equal(Color.Red, dlg.Controls["tb_Ipv6"].BackColor);
-
-            dlg.Controls["tb_Ipv6"].Text = "::1";
-            ok.PerformClick();
-            Assert.Equal(DialogResult.OK, dlg.DialogResult);
+            Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+            Assert.True(keptOpenAndRed);
         }
     }
 }
