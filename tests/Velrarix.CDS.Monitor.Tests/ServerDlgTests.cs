@@ -6,18 +6,12 @@ namespace Velrarix.CDS.Monitor.Tests
 {
     public class ServerDlgTests
     {
-        private static ServerDlg OpenDialog(string ipv4, string ipv6)
-        {
-            var dlg = new ServerDlg();
-            dlg.Data = new MonitorPrefs { iCDS_Server_IP = ipv4, iCDS_Server_Ipv6 = ipv6, iCDS_Server_Port = 5150 };
-            dlg.Show();
-            return dlg;
-        }
-
         [Fact]
         public void BadOrWrongFamilyAddressTurnsItsBoxRedUntilFixed()
         {
-            using ServerDlg dlg = OpenDialog("300.1.1.1", "");
+            using var dlg = new ServerDlg();
+            dlg.Data = new MonitorPrefs { iCDS_Server_IP = "300.1.1.1", iCDS_Server_Ipv6 = "", iCDS_Server_Port = 5150 };
+            dlg.Show();
             Control ipv4 = dlg.Controls["tb_IPAddress"];
             Control ipv6 = dlg.Controls["tb_Ipv6"];
 
