@@ -100,7 +100,7 @@ namespace Velrarix.CDS.Monitor
 
         private void OpenConnectionDialog()
         {
-            ServerDlg dlg = new ServerDlg();
+            using ServerDlg dlg = new ServerDlg();
             dlg.Data = formMainViewModel.MonitorPreferences;
 
             if (dlg.ShowDialog() == DialogResult.OK)
@@ -192,7 +192,7 @@ namespace Velrarix.CDS.Monitor
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AboutBox aboutBox = new AboutBox();
+            using AboutBox aboutBox = new AboutBox();
             aboutBox.ShowDialog();
         }
     }

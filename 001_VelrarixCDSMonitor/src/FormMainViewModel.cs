@@ -44,7 +44,7 @@ namespace Velrarix.CDS.Monitor
             set
             {
                 isSocketConnected = value;
-                OnPropertyChanged("IsConnected");
+                OnPropertyChanged("IsSocketConnected");
             }
         }
 

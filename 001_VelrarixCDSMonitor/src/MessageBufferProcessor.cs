@@ -29,8 +29,8 @@ namespace Velrarix.CDS.Monitor
 
             if ( indexOfMessageStart == -1 )  return false;
 
-            // Only the total buffer length is checked, not the bytes after the header.
-            return messageBuffer.Length >= 10;
+            // The whole 10-byte header must follow its start.
+            return messageBuffer.Length - indexOfMessageStart >= 10;
         }
     }
 }

@@ -356,14 +356,18 @@ namespace Velrarix.CDS.Monitor
 
         private void AddDevice(MonitorDeviceMessage msg)
         {
-            SuspendLayout();
             string ipPort = IpPort(msg);
+            // A second add for a listed "ip:port" is ignored, as for third-party devices.
+            if (m_DeviceNodes.ContainsKey(ipPort))
+            {
+                return;
+            }
+            SuspendLayout();
             MonitorTreeNode node = new MonitorTreeNode(ipPort);
             node.Name = ipPort;
             node.Tag  = msg;
 
             m_DeviceRootNode.Nodes.Add(node);
-            // Dictionary.Add throws on a duplicate "ip:port" key.
             m_DeviceNodes.Add(ipPort, node);
 
             // Each device gets its form when it is added, not on double-click. The form stays
@@ -485,7 +489,8 @@ namespace Velrarix.CDS.Monitor
             if (nodes.Length > 0)
             {
                 MonitorTreeNode node = nodes[0] as MonitorTreeNode;
-                if (node != null && node.MdiChildWindow != null)
+                // Tag is kept current while no form is open, so a form opened later shows it.
+                if (node != null)
                 {
                     node.Tag = msg; // Store latest message data in node's tag
 

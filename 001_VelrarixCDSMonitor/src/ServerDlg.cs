@@ -91,7 +91,7 @@ namespace Velrarix.CDS.Monitor
         }
 
         /// <summary>
-        /// Method to determine if a string containing a port number can be converted to an Int32. 
+        /// Method to determine if a string containing a port number can be converted to an Int32 from 0 to 65535. 
         /// If value cannot be converted set the invalid state on <paramref name="textBox"/> otherwise clear invalid state.
         /// </summary>
         /// <param name="textBox">Control holding the port to try convert to Int32.</param>
@@ -100,7 +100,7 @@ namespace Velrarix.CDS.Monitor
         {
             // int.TryParse fails on empty text, so unlike the address boxes the port cannot be
             // left blank.
-            SetTextBox(int.TryParse(textBox.Text, out _), textBox, e);
+            SetTextBox(int.TryParse(textBox.Text, out int port) && port >= IPEndPoint.MinPort && port <= IPEndPoint.MaxPort, textBox, e);
         }
 
         /// <summary>
@@ -282,6 +282,7 @@ namespace Velrarix.CDS.Monitor
             // 
             // btn_Cancel
             // 
+            btn_Cancel.CausesValidation = false;
             btn_Cancel.DialogResult = DialogResult.Cancel;
             btn_Cancel.Location = new Point(126, 88);
             btn_Cancel.Name = "btn_Cancel";

@@ -62,7 +62,9 @@ namespace Velrarix.CDS.Monitor
             if (this.socket == null || !this.socket.Connected)
             {
                 this.formMainViewModel.IsSocketConnected = false;
-                // Clearing the socket makes the next Connect build a fresh socket and poller.
+                // Closing and clearing the socket makes the next Connect build a fresh socket and
+                // poller.
+                this.socket?.Close();
                 this.socket = null;
                 this.formMainViewModel.NotConnected();
             }
@@ -147,6 +149,9 @@ namespace Velrarix.CDS.Monitor
                 catch (SocketException ex)
                 {
                     CdsLogger.Log(ex);
+                    // No further receive is issued, so the socket is closed for the poller's
+                    // CheckForDisconnect to report it.
+                    this.socket?.Close();
                 }
                 catch (ObjectDisposedException)
                 {
@@ -154,6 +159,7 @@ namespace Velrarix.CDS.Monitor
                 catch (Exception ex)
                 {
                     CdsLogger.Log(ex);
+                    this.socket?.Close();
                 }
             }
         }

@@ -103,6 +103,19 @@ namespace Velrarix.CDS.Monitor.Tests
         }
 
         [Fact]
+        public void AFrameWithAnInvalidLengthEndsTheConnection()
+        {
+            using Socket server = Connect();
+            byte[] frame = Device("10.0.0.5");
+            BitConverter.GetBytes(IPAddress.HostToNetworkOrder(-1)).CopyTo(frame, 6);
+
+            server.Send(frame);
+
+            Assert.Equal(0, server.Receive(new byte[1]));
+            Assert.True(PumpUntil(() => viewModel.ConnectionState == ConnectionState.Disconnected));
+        }
+
+        [Fact]
         public void ConnectingWhileNothingListensEndsNotConnected()
         {
             listener.Stop();

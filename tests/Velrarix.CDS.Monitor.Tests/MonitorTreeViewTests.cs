@@ -27,6 +27,7 @@ namespace Velrarix.CDS.Monitor.Tests
 
             tree.ProcessDeviceMessage(Device(MonitorMessageSubType.Add, "IPAddress=10.0.0.5\nPort=5060\nName=Desk"));
             tree.ProcessDeviceMessage(Device(MonitorMessageSubType.Insert, "IPAddress=10.0.0.6\nPort=5060"));
+            tree.ProcessDeviceMessage(Device(MonitorMessageSubType.Add, "IPAddress=10.0.0.6\nPort=5060"));
             MonitorDeviceMessage update = Device(MonitorMessageSubType.Update, "IPAddress=10.0.0.5\nPort=5060\nName=Desk2");
             tree.ProcessDeviceMessage(update);
 
@@ -53,10 +54,12 @@ namespace Velrarix.CDS.Monitor.Tests
             Assert.Equal("3rd Party Devices (1)", thirdParty.Text);
 
             var node = (MonitorTreeNode)thirdParty.Nodes[0];
+            tree.ProcessThirdPartyDeviceMessage(ThirdParty(MonitorMessageSubType.Update, "IPAddress=10.0.0.9\nPort=80\nKind=Beeper"));
             tree.ThirdPartyDeviceNode_DoubleClick(node);
             var window = Assert.IsType<FormThirdPartyDevices>(node.MdiChildWindow);
-            tree.ProcessThirdPartyDeviceMessage(ThirdParty(MonitorMessageSubType.Update, "IPAddress=10.0.0.9\nPort=80\nKind=Beeper"));
-            Assert.True(PumpUntil(() => Listed(window) == "IPAddress=10.0.0.9;Port=80;Kind=Beeper"));
+            Assert.Equal("IPAddress=10.0.0.9;Port=80;Kind=Beeper", Listed(window));
+            tree.ProcessThirdPartyDeviceMessage(ThirdParty(MonitorMessageSubType.Update, "IPAddress=10.0.0.9\nPort=80\nKind=Buzzer"));
+            Assert.True(PumpUntil(() => Listed(window) == "IPAddress=10.0.0.9;Port=80;Kind=Buzzer"));
 
             tree.ProcessThirdPartyDeviceMessage(ThirdParty(MonitorMessageSubType.Remove, "IPAddress=10.0.0.9\nPort=80"));
             Assert.True(window.IsDisposed);

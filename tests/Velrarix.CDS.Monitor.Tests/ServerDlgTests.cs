@@ -17,6 +17,9 @@ namespace Velrarix.CDS.Monitor.Tests
 
             Assert.False(dlg.ValidateChildren());
             Assert.Equal(Color.Red, ipv4.BackColor);
+            // Cancel stays within reach of a bad entry.
+            ipv4.Focus();
+            Assert.True(dlg.Controls["btn_Cancel"].Focus());
 
             ipv4.Text = "127.0.0.1";
             Assert.True(dlg.ValidateChildren());
