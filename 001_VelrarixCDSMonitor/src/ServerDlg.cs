@@ -222,13 +222,18 @@ namespace Velrarix.CDS.Monitor
 
         /// <summary>
         /// Mono closes a modal dialog as soon as btn_OK sets DialogResult, before btn_OK_Click can
-        /// reset it, so the close is refused here under the same rule.
+        /// reset it, so the close is refused here under the same rule. Mono also refuses any close
+        /// while a box fails validation, so Cancel is let through here.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             if (DialogResult == DialogResult.OK && tb_IPAddress.Text == string.Empty && tb_Ipv6.Text == string.Empty)
             {
                 e.Cancel = true;
+            }
+            else if (DialogResult == DialogResult.Cancel)
+            {
+                e.Cancel = false;
             }
             base.OnFormClosing(e);
         }

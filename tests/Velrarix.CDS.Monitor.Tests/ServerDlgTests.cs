@@ -7,7 +7,7 @@ namespace Velrarix.CDS.Monitor.Tests
     public class ServerDlgTests
     {
         [Fact]
-        public void BadOrWrongFamilyAddressTurnsItsBoxRedUntilFixed()
+        public void BadOrWrongFamilyAddressTurnsItsBoxRedUntilFixedAndCancelStillCloses()
         {
             using var dlg = new ServerDlg();
             dlg.Data = new MonitorPrefs { iCDS_Server_IP = "300.1.1.1", iCDS_Server_Ipv6 = "", iCDS_Server_Port = 5150 };
@@ -32,6 +32,11 @@ namespace Velrarix.CDS.Monitor.Tests
             ipv6.Text = "::1";
             Assert.True(dlg.ValidateChildren());
             Assert.Equal(Color.White, ipv6.BackColor);
+
+            ipv4.Text = "300.1.1.1";
+            ((Button)dlg.Controls["btn_Cancel"]).PerformClick();
+            dlg.Close();
+            Assert.True(dlg.IsDisposed);
         }
 
         [Fact]
