@@ -39,7 +39,7 @@ namespace Velrarix.CDS.Monitor
             horizontalToolStripMenuItem = new ToolStripMenuItem();
             cascadeToolStripMenuItem = new ToolStripMenuItem();
             toolStripMenuItem1 = new ToolStripSeparator();
-            heloToolStripMenuItem = new ToolStripMenuItem();
+            helpToolStripMenuItem = new ToolStripMenuItem();
             aboutToolStripMenuItem = new ToolStripMenuItem();
             splitter1 = new Splitter();
             treeView1 = new MonitorTreeView();
@@ -49,7 +49,7 @@ namespace Velrarix.CDS.Monitor
             // 
             // MainMenu
             // 
-            MainMenu.Items.AddRange(new ToolStripItem[] { fileToolStripMenuItem, windowsToolStripMenuItem, heloToolStripMenuItem });
+            MainMenu.Items.AddRange(new ToolStripItem[] { fileToolStripMenuItem, windowsToolStripMenuItem, helpToolStripMenuItem });
             MainMenu.Location = new Point(0, 0);
             MainMenu.MdiWindowListItem = windowsToolStripMenuItem;
             MainMenu.Name = "MainMenu";
@@ -118,12 +118,12 @@ namespace Velrarix.CDS.Monitor
             toolStripMenuItem1.Name = "toolStripMenuItem1";
             toolStripMenuItem1.Size = new Size(115, 6);
             // 
-            // heloToolStripMenuItem
+            // helpToolStripMenuItem
             // 
-            heloToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { aboutToolStripMenuItem });
-            heloToolStripMenuItem.Name = "heloToolStripMenuItem";
-            heloToolStripMenuItem.Size = new Size(44, 20);
-            heloToolStripMenuItem.Text = "Help";
+            helpToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { aboutToolStripMenuItem });
+            helpToolStripMenuItem.Name = "helpToolStripMenuItem";
+            helpToolStripMenuItem.Size = new Size(44, 20);
+            helpToolStripMenuItem.Text = "Help";
             // 
             // aboutToolStripMenuItem
             // 
@@ -186,7 +186,7 @@ namespace Velrarix.CDS.Monitor
         private ToolStripMenuItem horizontalToolStripMenuItem;
         private ToolStripMenuItem cascadeToolStripMenuItem;
         private ToolStripSeparator toolStripMenuItem1;
-        private ToolStripMenuItem heloToolStripMenuItem;
+        private ToolStripMenuItem helpToolStripMenuItem;
         private ToolStripMenuItem connectToolStripMenuItem;
         private ToolStripMenuItem FileMenuExit;
         private ToolStripMenuItem aboutToolStripMenuItem;

@@ -135,7 +135,7 @@ namespace Velrarix.CDS.Monitor
 
         public void BeginReceive()
         {
-            ExecuteSocketCommand(SocketCommandKey.BeginReceivie);
+            ExecuteSocketCommand(SocketCommandKey.BeginReceive);
         }
 
         public bool IsConnecting()

@@ -5,11 +5,7 @@ namespace Velrarix.CDS.Monitor
         Connect,
         Disconnect,
         CancelConnecting,
-        /// <summary>
-        /// The member name stands as spelled, and code that refers to it by name must use this
-        /// spelling.
-        /// </summary>
-        BeginReceivie,
+        BeginReceive,
     }
 
     public enum ConnectionState

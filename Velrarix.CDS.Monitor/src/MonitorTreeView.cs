@@ -27,7 +27,7 @@ namespace Velrarix.CDS.Monitor
         private MonitorTreeNode m_iCDSRootNode = null;
         private const string ICDS_ROOT_NODE_NAME = "iCDS Server";
 
-        private const string ICDS_SETTINS_NODE_NAME = "Settings";
+        private const string ICDS_SETTINGS_NODE_NAME = "Settings";
 
         private const string ICDS_THREADS_NODE_NAME = "Threads";
 
@@ -63,7 +63,7 @@ namespace Velrarix.CDS.Monitor
 
             // Name values are the keys used by lookups. Text is only the caption shown.
             m_iCDSRootNode            = new MonitorTreeNode(ICDS_ROOT_NODE_NAME); m_iCDSRootNode.Name        = "icds";
-            m_SettingsNode      = new MonitorTreeNode(ICDS_SETTINS_NODE_NAME); m_SettingsNode.Name  = "icds_settings";
+            m_SettingsNode      = new MonitorTreeNode(ICDS_SETTINGS_NODE_NAME); m_SettingsNode.Name  = "icds_settings";
             m_ThreadsNode       = new MonitorTreeNode(ICDS_THREADS_NODE_NAME); m_ThreadsNode.Name  = "icds_threads";
             Nodes.Add(m_iCDSRootNode);
             m_iCDSRootNode.Nodes.Add(m_SettingsNode);

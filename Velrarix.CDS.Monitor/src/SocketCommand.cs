@@ -18,7 +18,7 @@ namespace Velrarix.CDS.Monitor
             dictionary.Add(SocketCommandKey.Connect, new Execute(socketHandler.Connect));
             dictionary.Add(SocketCommandKey.Disconnect, new Execute(socketHandler.Disconnect));
             dictionary.Add(SocketCommandKey.CancelConnecting, new Execute(socketHandler.CancelConnecting));
-            dictionary.Add(SocketCommandKey.BeginReceivie, new Execute(socketHandler.BeginReceive));
+            dictionary.Add(SocketCommandKey.BeginReceive, new Execute(socketHandler.BeginReceive));
         }
 
         public void Execute()
