@@ -30,7 +30,7 @@ namespace Velrarix.CDS.Monitor
             if ( indexOfMessageStart == -1 )  return false;
 
             // The whole 10-byte header must follow its start.
-            return messageBuffer.Length - indexOfMessageStart >= 10;
+            return messageBuffer.Length - indexOfMessageStart >= SocketManager.HeaderLength;
         }
     }
 }

@@ -324,7 +324,7 @@ namespace Velrarix.CDS.Monitor
         /// <param name="deviceNode"></param>
         public void DeviceNode_DoubleClick(MonitorTreeNode deviceNode)
         {
-            if (deviceNode.MdiChildWindow as FormDeviceInfo is FormDeviceInfo formDeviceInfo)
+            if (deviceNode.MdiChildWindow is FormDeviceInfo formDeviceInfo)
             {
                 formDeviceInfo.Text = "Device - " + deviceNode.Name;
                 formDeviceInfo.ResumeLayout();
@@ -342,7 +342,7 @@ namespace Velrarix.CDS.Monitor
                 {
                     node.Tag = msg; // Store latest message data in node's tag
 
-                    if (node.MdiChildWindow as FormDeviceInfo is FormDeviceInfo formDeviceInfo)
+                    if (node.MdiChildWindow is FormDeviceInfo formDeviceInfo)
                     {
                         formDeviceInfo.ProcessMonitorDeviceMessage(msg);
                     }
@@ -563,8 +563,6 @@ namespace Velrarix.CDS.Monitor
                 .ToString();
         }
 
-        #region Component Designer generated code
-
         /// <summary> 
         /// Required designer variable.
         /// </summary>
@@ -599,8 +597,6 @@ namespace Velrarix.CDS.Monitor
             this.ResumeLayout(false);
 
         }
-        #endregion
-
         #endregion
     }
 }

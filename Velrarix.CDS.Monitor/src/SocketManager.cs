@@ -20,7 +20,7 @@ namespace Velrarix.CDS.Monitor
         private readonly FormMainViewModel formMainViewModel = formMainViewModel;
 
         private const int BufferSize = 1000;
-        private const int HeaderLength = 10;
+        internal const int HeaderLength = 10;
         private readonly byte[] receiveBuffer = new byte[BufferSize];
         /// <summary>
         /// Holds received bytes not yet consumed as a whole message; it carries over between

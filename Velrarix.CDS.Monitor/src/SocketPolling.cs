@@ -74,11 +74,11 @@ namespace Velrarix.CDS.Monitor
         private bool SocketIsAvailable()
         {
             // This is how you can determine whether a socket is still connected.
-            bool connected = this.socket.Poll(SocketPolling.Interval, SelectMode.SelectRead);
+            bool readable = this.socket.Poll(SocketPolling.Interval, SelectMode.SelectRead);
             bool noneAvailable = this.socket.Available == 0;
 
             // Fast result with no error conditions
-            return !(connected & noneAvailable); 
+            return !(readable & noneAvailable); 
         }
 
     }
