@@ -29,7 +29,6 @@ namespace Velrarix.CDS.MonitorMessages
     /// </summary>
     public class MonitorMessage
     {
-        private const int HeaderLength = 10;
         private readonly List<KeyValuePair<string, string>> pairs = [];
 
         public MonitorMessageSubType MessageSubType { get; private set; }
@@ -43,7 +42,7 @@ namespace Velrarix.CDS.MonitorMessages
         {
             MessageSubType = (MonitorMessageSubType)rawMessage[5];
             int payloadLength = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(rawMessage, 6));
-            UnpackPayload(Encoding.UTF8.GetString(rawMessage, HeaderLength, payloadLength));
+            UnpackPayload(Encoding.UTF8.GetString(rawMessage, Velrarix.CDS.Monitor.SocketManager.HeaderLength, payloadLength));
         }
 
         protected virtual void UnpackPayload(string payload)
